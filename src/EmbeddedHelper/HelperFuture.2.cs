@@ -5,12 +5,12 @@ using System.Collections.Generic;
 namespace EmbeddedHelper
 {
     /// <summary>
-    /// Typed variant of HelperFuture. The resolver turns the collected responses into the result of
-    /// type T.
+    /// Typed variant of HelperFuture. Evaluating it runs the parent's AsyncExecute, whose result
+    /// handlers set the value of type T.
     /// </summary>
     class HelperFuture<T> : Future<T>
     {
-        public HelperFuture(Func<helper.UsbRequest, bool> creator, Func<List<UsbResponse>, T> resolver, LittleHelperImpl parent) : base(creator, resolver, parent)
+        public HelperFuture(LittleHelperImpl parent) : base(() => { parent.AsyncExecute(); })
         {
         }
     }

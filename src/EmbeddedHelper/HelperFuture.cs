@@ -4,11 +4,11 @@ using System;
 namespace EmbeddedHelper
 {
     /// <summary>
-    /// Adds no behavior of its own and passes creator and parent on to Future.
+    /// Adds no behavior of its own and passes the parent's AsyncExecute on to Future as the evaluator.
     /// </summary>
     class HelperFuture : Future
     {
-        public HelperFuture(Func<helper.UsbRequest, bool> creator, LittleHelperImpl parent) : base(creator, parent)
+        public HelperFuture(LittleHelperImpl parent) : base(() => { parent.AsyncExecute(); })
         {
         }
     }

@@ -450,4 +450,24 @@ namespace EmbeddedHelper
         /// </summary>
         IFuture<byte[]> SlaveReadWriteAsync(byte[] writeData, TimeSpan timeout = new TimeSpan());
     }
+
+    /// <summary>
+    /// Provides access to a GPIO of the embedded little helper: reading, writing, mode change and trigger waits.
+    /// </summary>
+    /// <remarks>
+    /// Instantiate this class through the <see cref="IEmbeddedLittleHelper.Gpio" /> property.
+    /// </remarks>
+    public interface IGpio : IInput, IOutput, IModeChange, ITrigger
+    {
+    }
+
+    /// <summary>
+    /// Provides access to the SPI of the embedded little helper, as master and as slave.
+    /// </summary>
+    /// <remarks>
+    /// Instantiate this class through the <see cref="IEmbeddedLittleHelper.Spi" /> property.
+    /// </remarks>
+    public interface ISpi : ISpiMaster, ISpiSlave
+    {
+    }
 }

@@ -39,7 +39,7 @@ namespace LittleHelperLib
 
             // With no requests, this only waits for the loader's response.
             var response = device.DoTransaction(null, x => x.loadResp != null).Single();
-            if (response.loadResp.Error != Errors.NoError)
+            if (response.loadResp.Error != LoaderError.LoaderNoError)
                 throw new Exception("Loder Error"+response.loadResp.Error);
 
         }

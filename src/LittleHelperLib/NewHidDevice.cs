@@ -52,7 +52,8 @@ namespace LittleHelperLib
                 Array.Copy(x, 0, newData, 1, x.Length);
                 return newData;
             });
-            m_stream.WriteMany(datas2.ToArray());
+            foreach (var report in datas2)
+                m_stream.Write(report);
         }
 
         public byte[] ReadPacket()

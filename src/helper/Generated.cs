@@ -325,6 +325,501 @@ namespace helper {
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
   }
 
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DelayRequest")]
+  public partial class DelayRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _WaitTimeUs;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"WaitTimeUs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint WaitTimeUs
+    {
+      get { return _WaitTimeUs; }
+      set { _WaitTimeUs = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"IORequest")]
+  public partial class IORequest : global::ProtoBuf.IExtensible
+  {
+    private uint _pin;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"pin", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint pin
+    {
+      get { return _pin; }
+      set { _pin = value; }
+    }
+    private helper.PinLevel _level = helper.PinLevel.Low;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.PinLevel.Low)]
+    public helper.PinLevel level
+    {
+      get { return _level; }
+      set { _level = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Execute")]
+  public partial class Execute : global::ProtoBuf.IExtensible
+  {
+    private uint _tag;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"tag", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint tag
+    {
+      get { return _tag; }
+      set { _tag = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Start")]
+  public partial class Start : global::ProtoBuf.IExtensible
+  {
+    private uint _tag;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"tag", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint tag
+    {
+      get { return _tag; }
+      set { _tag = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SampleRequest")]
+  public partial class SampleRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint id
+    {
+      get { return _id; }
+      set { _id = value; }
+    }
+    private uint _pin;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"pin", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint pin
+    {
+      get { return _pin; }
+      set { _pin = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"WaitForTriggerRequest")]
+  public partial class WaitForTriggerRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _pin;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"pin", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint pin
+    {
+      get { return _pin; }
+      set { _pin = value; }
+    }
+    private helper.TriggerType _triggerType = helper.TriggerType.LowLevel;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"triggerType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.TriggerType.LowLevel)]
+    public helper.TriggerType triggerType
+    {
+      get { return _triggerType; }
+      set { _triggerType = value; }
+    }
+    private uint _WaitTimeUs;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"WaitTimeUs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint WaitTimeUs
+    {
+      get { return _WaitTimeUs; }
+      set { _WaitTimeUs = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"IoModeRequest")]
+  public partial class IoModeRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _pin;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"pin", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint pin
+    {
+      get { return _pin; }
+      set { _pin = value; }
+    }
+    private helper.IoMode _mode = helper.IoMode.IoMode_In;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"mode", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.IoMode.IoMode_In)]
+    public helper.IoMode mode
+    {
+      get { return _mode; }
+      set { _mode = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"I2cReadRequest")]
+  public partial class I2cReadRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _SlaveAddress;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"SlaveAddress", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint SlaveAddress
+    {
+      get { return _SlaveAddress; }
+      set { _SlaveAddress = value; }
+    }
+    private uint _ReadCount;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"ReadCount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint ReadCount
+    {
+      get { return _ReadCount; }
+      set { _ReadCount = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"I2cWriteRequest")]
+  public partial class I2cWriteRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _SlaveAddress;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"SlaveAddress", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint SlaveAddress
+    {
+      get { return _SlaveAddress; }
+      set { _SlaveAddress = value; }
+    }
+    private byte[] _WriteData = null;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"WriteData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null)]
+    public byte[] WriteData
+    {
+      get { return _WriteData; }
+      set { _WriteData = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"I2CSetSpeed")]
+  public partial class I2CSetSpeed : global::ProtoBuf.IExtensible
+  {
+    private uint _SpeedInKHz;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"SpeedInKHz", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint SpeedInKHz
+    {
+      get { return _SpeedInKHz; }
+      set { _SpeedInKHz = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SpiRequest")]
+  public partial class SpiRequest : global::ProtoBuf.IExtensible
+  {
+    private byte[] _WriteData = null;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"WriteData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null)]
+    public byte[] WriteData
+    {
+      get { return _WriteData; }
+      set { _WriteData = value; }
+    }
+    private uint _SlaveWaitTimeUs;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"SlaveWaitTimeUs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint SlaveWaitTimeUs
+    {
+      get { return _SlaveWaitTimeUs; }
+      set { _SlaveWaitTimeUs = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SpiConfigRequest")]
+  public partial class SpiConfigRequest : global::ProtoBuf.IExtensible
+  {
+    private uint _SpeedInKHz;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"SpeedInKHz", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint SpeedInKHz
+    {
+      get { return _SpeedInKHz; }
+      set { _SpeedInKHz = value; }
+    }
+    private uint _Mode;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"Mode", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint Mode
+    {
+      get { return _Mode; }
+      set { _Mode = value; }
+    }
+    private helper.SpiDirection _Direction = helper.SpiDirection.Undefined;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"Direction", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.SpiDirection.Undefined)]
+    public helper.SpiDirection Direction
+    {
+      get { return _Direction; }
+      set { _Direction = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ExceptRequest")]
+  public partial class ExceptRequest : global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DeviceInfoRequest")]
+  public partial class DeviceInfoRequest : global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ChangeDeviceModeReq")]
+  public partial class ChangeDeviceModeReq : global::ProtoBuf.IExtensible
+  {
+    private helper.DeviceMode _Mode = helper.DeviceMode.Bootloader;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"Mode", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.DeviceMode.Bootloader)]
+    public helper.DeviceMode Mode
+    {
+      get { return _Mode; }
+      set { _Mode = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LoadStartReq")]
+  public partial class LoadStartReq : global::ProtoBuf.IExtensible
+  {
+    private uint _Size;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"Size", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint Size
+    {
+      get { return _Size; }
+      set { _Size = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LoadDataReq")]
+  public partial class LoadDataReq : global::ProtoBuf.IExtensible
+  {
+    private uint _Address;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"Address", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint Address
+    {
+      get { return _Address; }
+      set { _Address = value; }
+    }
+    private byte[] _WriteData = null;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"WriteData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null)]
+    public byte[] WriteData
+    {
+      get { return _WriteData; }
+      set { _WriteData = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LoadFinalizeReq")]
+  public partial class LoadFinalizeReq : global::ProtoBuf.IExtensible
+  {
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"Done")]
+  public partial class Done : global::ProtoBuf.IExtensible
+  {
+    private uint _tag;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"tag", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint tag
+    {
+      get { return _tag; }
+      set { _tag = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SampleResponse")]
+  public partial class SampleResponse : global::ProtoBuf.IExtensible
+  {
+    private uint _id;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint id
+    {
+      get { return _id; }
+      set { _id = value; }
+    }
+    private helper.PinLevel _value = helper.PinLevel.Low;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.PinLevel.Low)]
+    public helper.PinLevel value
+    {
+      get { return _value; }
+      set { _value = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"I2cReadResponse")]
+  public partial class I2cReadResponse : global::ProtoBuf.IExtensible
+  {
+    private byte[] _ReadData = null;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ReadData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null)]
+    public byte[] ReadData
+    {
+      get { return _ReadData; }
+      set { _ReadData = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"SpiResponse")]
+  public partial class SpiResponse : global::ProtoBuf.IExtensible
+  {
+    private byte[] _ReadData = null;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ReadData", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    [global::System.ComponentModel.DefaultValue(null)]
+    public byte[] ReadData
+    {
+      get { return _ReadData; }
+      set { _ReadData = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"ExceptResponse")]
+  public partial class ExceptResponse : global::ProtoBuf.IExtensible
+  {
+    private helper.ErrorEnum _error = helper.ErrorEnum.NoError;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"error", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.ErrorEnum.NoError)]
+    public helper.ErrorEnum error
+    {
+      get { return _error; }
+      set { _error = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DeviceInfoResponse")]
+  public partial class DeviceInfoResponse : global::ProtoBuf.IExtensible
+  {
+    private helper.DeviceMode _Mode = helper.DeviceMode.Bootloader;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"Mode", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.DeviceMode.Bootloader)]
+    public helper.DeviceMode Mode
+    {
+      get { return _Mode; }
+      set { _Mode = value; }
+    }
+    private int _Version;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"Version", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((int)0)]
+    public int Version
+    {
+      get { return _Version; }
+      set { _Version = value; }
+    }
+    private uint _MaxAppSize;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"MaxAppSize", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint MaxAppSize
+    {
+      get { return _MaxAppSize; }
+      set { _MaxAppSize = value; }
+    }
+    private uint _AppChkSum;
+    [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"AppChkSum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue((uint)0)]
+    public uint AppChkSum
+    {
+      get { return _AppChkSum; }
+      set { _AppChkSum = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"LoadResponse")]
+  public partial class LoadResponse : global::ProtoBuf.IExtensible
+  {
+    private helper.LoaderError _Error = helper.LoaderError.LoaderNoError;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"Error", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    [global::System.ComponentModel.DefaultValue(helper.LoaderError.LoaderNoError)]
+    public helper.LoaderError Error
+    {
+      get { return _Error; }
+      set { _Error = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
   #endregion
 }
 
