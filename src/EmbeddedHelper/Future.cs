@@ -47,13 +47,14 @@ namespace EmbeddedHelper
                 throw new InvalidOperationException("Action already set");
             }
             m_action = action;
+            if (m_available)
+                action(m_value);
         }
 
         public void Set(T value)
         {
             m_value = value;
             m_available = true;
-            // An action attached after Set is never called for the value already set.
             if (m_action != null)
                 m_action(value);
         }

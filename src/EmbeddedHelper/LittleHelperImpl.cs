@@ -4,6 +4,7 @@ using System.Linq;
 using helper;
 using LittleHelperLib;
 using System.Threading;
+using System.Threading.Tasks;
 namespace EmbeddedHelper
 {
     /// <summary>
@@ -447,8 +448,8 @@ namespace EmbeddedHelper
 
             public IFuture<byte[]> ReadAsync(byte slaveAddress, uint bytesToRead)
             {
-                // Public reads need at least one byte. CheckAckAsync calls this method with zero,
-                // so in that case it throws before anything is queued.
+                // Public reads need at least one byte. CheckAckAsync queues its zero-byte probe
+                // itself.
                 if (bytesToRead < 1) throw new InvalidOperationException("Must read at least one byte");
                 int readIdx = m_littleHelper.m_usbReadIdx++;
                 m_littleHelper.m_requests.Add(new UsbRequest { i2cReadReq = new I2cReadRequest { SlaveAddress = slaveAddress, ReadCount = bytesToRead } });
@@ -495,7 +496,8 @@ namespace EmbeddedHelper
                 // whether the slave acknowledged it.
                 if (!write)
                 {
-                    ReadAsync(slaveAddress, 0);
+                    m_littleHelper.m_usbReadIdx++;
+                    m_littleHelper.m_requests.Add(new UsbRequest { i2cReadReq = new I2cReadRequest { SlaveAddress = slaveAddress, ReadCount = 0 } });
                 }
                 else
                 {
@@ -668,18 +670,15 @@ namespace EmbeddedHelper
         public void BeginAsyncExecute()
         {
             m_execAction = () => { AsyncExecute(); };
-            // Runs the batch on a thread-pool delegate. EndAsyncExecute rethrows any exception
+            // Runs the batch on a thread-pool task. EndAsyncExecute rethrows any exception
             // from that run.
-            m_execResult = m_execAction.BeginInvoke((t) =>
-                {
-
-                }, null);
+            m_execResult = Task.Run(m_execAction);
         }
 
         public void EndAsyncExecute()
         {
             m_execResult.AsyncWaitHandle.WaitOne();
-            m_execAction.EndInvoke(m_execResult);
+            ((Task)m_execResult).GetAwaiter().GetResult();
         }
 
         GpioPin m_power_3V;

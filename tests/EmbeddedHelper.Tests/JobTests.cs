@@ -185,5 +185,54 @@ namespace EmbeddedHelper.Tests
             Assert.Equal(PinLevel.High, board.LevelOf(3));
             Assert.Equal(100u, board.I2cSpeedKHz);
         }
+
+        [Fact]
+        public void BeginAndEndAsyncExecuteRunTheBatch()
+        {
+            var (board, littleHelper) = PlugInOne();
+            board.AttachI2cSlave(0x50);
+            board.Drive(0, PinLevel.High);
+
+            littleHelper.I2c.WriteAsync(0x50, new byte[] { 4, 2 });
+            var read = littleHelper.I2c.ReadAsync(0x50, 2);
+            var level = littleHelper.Gpio[0].ReadAsync();
+            littleHelper.BeginAsyncExecute();
+            littleHelper.EndAsyncExecute();
+            Assert.Equal(new byte[] { 4, 2 }, read.Value);
+            Assert.Equal(GpioState.High, level.Value);
+
+            littleHelper.I2c.ReadAsync(0x51, 1);
+            littleHelper.BeginAsyncExecute();
+            var ex = Assert.Throws<Exception>(() => littleHelper.EndAsyncExecute());
+            Assert.Equal(nameof(ErrorEnum.I2C_NoAck), ex.Message);
+        }
+
+        [Fact]
+        public void CheckAckReadProbeKeepsLaterReadsInStep()
+        {
+            var (board, littleHelper) = PlugInOne();
+            board.AttachI2cSlave(0x50);
+            littleHelper.I2c.Write(0x50, new byte[] { 7, 8 });
+
+            Assert.True(littleHelper.I2c.CheckAck(0x50));
+            Assert.False(littleHelper.I2c.CheckAck(0x51));
+
+            var ack = littleHelper.I2c.CheckAckAsync(0x50, false);
+            var read = littleHelper.I2c.ReadAsync(0x50, 2);
+            littleHelper.AsyncExecute();
+            Assert.True(ack.Value);
+            Assert.Equal(new byte[] { 7, 8 }, read.Value);
+        }
+
+        [Fact]
+        public void SelectOnAResolvedFutureMapsItsValue()
+        {
+            var (board, littleHelper) = PlugInOne();
+            board.Drive(0, PinLevel.High);
+
+            var level = littleHelper.Gpio[0].ReadAsync();
+            littleHelper.AsyncExecute();
+            Assert.True(level.Select(x => x == GpioState.High).Evaluate());
+        }
     }
 }
