@@ -677,7 +677,6 @@ namespace EmbeddedHelper
 
         public void EndAsyncExecute()
         {
-            m_execResult.AsyncWaitHandle.WaitOne();
             ((Task)m_execResult).GetAwaiter().GetResult();
         }
 
