@@ -308,6 +308,7 @@ namespace EmbeddedHelper
                 if (m_littleHelper.m_lastDirection == direction) return;
                 UsbRequest request = new UsbRequest { spiConfigReq = new SpiConfigRequest { Direction = direction } };
                 m_littleHelper.m_requests.Add(request);
+                m_littleHelper.m_resultHandlers.Add(res => m_littleHelper.m_configManager.AddConfigMessage(request));
                 m_littleHelper.m_lastDirection = direction;
             }
         }

@@ -9,8 +9,9 @@ namespace LittleHelperLib
     class ConfigManager
     {
         /// <summary>
-        /// Two requests count as the same configuration when the same members are set and, where
-        /// present, ioReq and modeReq target the same pin.
+        /// Two requests count as the same configuration when the same members are set, where
+        /// present ioReq and modeReq target the same pin, and spiConfigReq sets the same of
+        /// SpeedInKHz, Mode and Direction.
         /// </summary>
         private bool IsConfigEqual(helper.UsbRequest a, helper.UsbRequest b)
         {
@@ -34,6 +35,9 @@ namespace LittleHelperLib
             if(a.ioReq != null && a.ioReq.pin != b.ioReq.pin)
                 return false;
             if (a.modeReq != null && a.modeReq.pin!=b.modeReq.pin)
+                return false;
+            if (a.spiConfigReq != null && ((a.spiConfigReq.SpeedInKHz != 0) != (b.spiConfigReq.SpeedInKHz != 0)
+                || (a.spiConfigReq.Mode != 0) != (b.spiConfigReq.Mode != 0) || (a.spiConfigReq.Direction != 0) != (b.spiConfigReq.Direction != 0)))
                 return false;
             return true;
         }

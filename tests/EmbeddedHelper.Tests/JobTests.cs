@@ -176,6 +176,10 @@ namespace EmbeddedHelper.Tests
             littleHelper.Gpio[3].SetMode(GpioMode.OutputPushPull);
             littleHelper.Gpio[3].Write(GpioState.High);
             littleHelper.I2c.SetSpeed(100);
+            littleHelper.Spi.SetSpeed(500);
+            littleHelper.Spi.SetMode(1);
+            board.SendAsSpiMaster(new byte[] { 0xC3 });
+            Assert.Equal(new byte[] { 0xC3 }, littleHelper.Spi.SlaveReadWriteAsync(new byte[] { 0x3C }, TimeSpan.FromSeconds(1)).Evaluate());
 
             board.Reset();
             Assert.Equal(PinLevel.Low, board.LevelOf(3));
@@ -184,6 +188,10 @@ namespace EmbeddedHelper.Tests
             Assert.Equal(IoMode.IoMode_OutPushPull, board.ModeOf(3));
             Assert.Equal(PinLevel.High, board.LevelOf(3));
             Assert.Equal(100u, board.I2cSpeedKHz);
+
+            board.SendAsSpiMaster(new byte[] { 0xD4 });
+            Assert.Equal(new byte[] { 0xD4 }, littleHelper.Spi.SlaveReadWriteAsync(new byte[] { 0x4D }, TimeSpan.FromSeconds(1)).Evaluate());
+            Assert.Equal((500u, 1, SpiDirection.Slave), (board.SpiSpeedKHz, board.SpiMode, board.SpiDirection));
         }
 
         [Fact]

@@ -69,5 +69,20 @@ namespace EmbeddedHelper.Tests
 
             Assert.Equal(new[] { pin1, pin1Mode, pin0High, speed400 }, config.GetConfigRequests());
         }
+
+        [Fact]
+        public void SpiConfigIsKeyedByTheMembersItSets()
+        {
+            var config = new ConfigManager();
+            var speed = new UsbRequest { spiConfigReq = new SpiConfigRequest { SpeedInKHz = 500 } };
+            var mode = new UsbRequest { spiConfigReq = new SpiConfigRequest { Mode = 2 } };
+            var slave = new UsbRequest { spiConfigReq = new SpiConfigRequest { Direction = SpiDirection.Slave } };
+            var master = new UsbRequest { spiConfigReq = new SpiConfigRequest { Direction = SpiDirection.MasterPulse } };
+
+            foreach (var r in new[] { speed, slave, mode, master })
+                config.AddConfigMessage(r);
+
+            Assert.Equal(new[] { speed, mode, master }, config.GetConfigRequests());
+        }
     }
 }
