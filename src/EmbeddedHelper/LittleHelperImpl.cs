@@ -40,7 +40,8 @@ namespace EmbeddedHelper
         /// <summary>
         /// Holds the last SPI direction that was queued, so a direction change is sent only when it
         /// differs. Because it is kept across batches, the first batch relies on whatever the field
-        /// already holds.
+        /// already holds. A failed batch resets it to Undefined, so the next transfer sends its
+        /// direction again.
         /// </summary>
         private SpiDirection m_lastDirection;
 
@@ -652,6 +653,11 @@ namespace EmbeddedHelper
                     throw new Exception(Enum.GetName(typeof(ErrorEnum), firstExeption.error));
                 }
                 m_resultHandlers.ForEach(h => h(resp.ToArray()));
+            }
+            catch
+            {
+                m_lastDirection = SpiDirection.Undefined;
+                throw;
             }
             finally
             {

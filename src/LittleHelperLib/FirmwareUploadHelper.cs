@@ -27,9 +27,9 @@ namespace LittleHelperLib
         /// </summary>
         static internal void Upload(LittleHelperTransactionalDevice device, byte[] fileBytes, Action<float> progress)
         {
-            // Integer division, e.g. 100 bytes gives 3, so the reported progress can pass 1.0. A
-            // file under 32 bytes gives 0, and the division by zero yields Infinity.
-            var total = fileBytes.Count()/32;
+            // The start message, one message per started 32-byte chunk and the finalize message,
+            // e.g. 100 bytes give 6, so the last step reports 1.0.
+            var total = (fileBytes.Count() + 31)/32 + 2;
             var n = 0;
             foreach (var transaction in GetProgrammingSequence(fileBytes))
             {

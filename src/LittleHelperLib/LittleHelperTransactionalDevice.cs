@@ -139,9 +139,18 @@ namespace LittleHelperLib
             if (!m_IsConnected)
             {
                 // The flag is set before Initialize runs, so the DoTransaction calls made during
-                // initialization do not start initializing again.
+                // initialization do not start initializing again. A failed Initialize clears it, so
+                // the next call starts over.
                 m_IsConnected = true;
-                Initialize();
+                try
+                {
+                    Initialize();
+                }
+                catch
+                {
+                    m_IsConnected = false;
+                    throw;
+                }
             }
         }
     }

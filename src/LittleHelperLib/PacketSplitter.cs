@@ -12,13 +12,14 @@ namespace LittleHelperLib
         {
             var data = packed.AsEnumerable<byte>();
             List<byte[]> packets = new List<byte[]>();
-            while (true)
+            while (data.Any())
             {
                 // Each chunk is one zero byte followed by up to size - 1 data bytes.
-                var packet = new byte[1].Concat(packed.Take(size - 1));
+                var packet = new byte[1].Concat(data.Take(size - 1));
                 data = data.Skip(size - 1);
                 packets.Add(packet.ToArray());
             }
+            return packets.ToArray();
         }
     }
 }
