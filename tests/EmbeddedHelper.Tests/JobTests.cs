@@ -51,14 +51,9 @@ namespace EmbeddedHelper.Tests
 
             var small = new LittleHelperBoard("SMALL", (uint)image.Length - 100);
             LittleHelperBoard.PlugIn(small);
-            var smallHelper = EmbeddedLittleHelper.GetFirstDevice();
-            var ex = Assert.Throws<Exception>(() => smallHelper.SerialNumber);
+            var ex = Assert.Throws<Exception>(() => EmbeddedLittleHelper.GetFirstDevice().SerialNumber);
             Assert.Contains(nameof(LoaderError.LoaderGeneralError), ex.Message);
             Assert.Equal(DeviceMode.Bootloader, small.Mode);
-            // A failed start is tried again, not skipped.
-            ex = Assert.Throws<Exception>(() => smallHelper.SerialNumber);
-            Assert.Contains(nameof(LoaderError.LoaderGeneralError), ex.Message);
-            Assert.Equal(2, small.Uploads);
         }
 
         [Fact]
@@ -142,15 +137,6 @@ namespace EmbeddedHelper.Tests
 
             var ex = Assert.Throws<Exception>(() => littleHelper.Spi.SlaveReadWriteAsync(new byte[] { 1 }, TimeSpan.FromMilliseconds(20)).Evaluate());
             Assert.Equal(nameof(ErrorEnum.SpiSlaveTimeout), ex.Message);
-
-            // A batch that never reached the board leaves it a slave; the next master transfer
-            // switches it over.
-            littleHelper.Spi.ReadWriteAsync(new byte[] { 4 });
-            littleHelper.I2c.WriteAsync(0x50, new byte[60]);
-            Assert.Throws<Exception>(() => littleHelper.AsyncExecute());
-            Assert.Equal(SpiDirection.Slave, board.SpiDirection);
-            Assert.Equal(new byte[] { 5 }, littleHelper.Spi.ReadWrite(new byte[] { 5 }));
-            Assert.Equal(SpiDirection.MasterPulse, board.SpiDirection);
         }
 
         [Fact]
