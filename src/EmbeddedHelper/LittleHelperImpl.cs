@@ -290,7 +290,7 @@ namespace EmbeddedHelper
                 SetDirection(SpiDirection.Slave);
                 int spiIdx = m_littleHelper.m_spiIdx++;
                 // A default timeout gives 0 µs for the slave wait.
-                m_littleHelper.m_requests.Add(new UsbRequest { spiReq = new SpiRequest { WriteData = writeData, SlaveWaitTimeUs = ConvertTimToUs(timeout) } });
+                m_littleHelper.m_requests.Add(new UsbRequest { spiReq = new SpiRequest { WriteData = writeData, SlaveWaitTimeUs = ConvertTimeToUs(timeout) } });
 
                 Future<byte[]> Result = new Future<byte[]>(() => { m_littleHelper.AsyncExecute(); });
 
@@ -388,7 +388,7 @@ namespace EmbeddedHelper
             {
                 m_littleHelper.m_requests.Add(new UsbRequest
                     {
-                        waitForTriggerReq = new WaitForTriggerRequest { triggerType = (helper.TriggerType)triggerType, pin = m_pin, WaitTimeUs = ConvertTimToUs(waitTime) }
+                        waitForTriggerReq = new WaitForTriggerRequest { triggerType = (helper.TriggerType)triggerType, pin = m_pin, WaitTimeUs = ConvertTimeToUs(waitTime) }
                     });
 
                 return new HelperFuture(m_littleHelper);
@@ -602,7 +602,7 @@ namespace EmbeddedHelper
             get { return m_power_5V; }
         }
 
-        static internal uint ConvertTimToUs(TimeSpan duration)
+        static internal uint ConvertTimeToUs(TimeSpan duration)
         {           
             // One tick is 100 ns, so dividing by 10 gives µs. For example, 1.5 ms is 15000 ticks,
             // which becomes 1500 µs. Negative durations are not rejected here.
@@ -616,7 +616,7 @@ namespace EmbeddedHelper
        
         public IFuture DelayAsync(TimeSpan duration)
         {
-            uint totalTimeUs = ConvertTimToUs(duration);
+            uint totalTimeUs = ConvertTimeToUs(duration);
             m_requests.Add(new UsbRequest { delayReq = new DelayRequest { WaitTimeUs = totalTimeUs } });
             return new HelperFuture(this);
 
@@ -647,10 +647,10 @@ namespace EmbeddedHelper
                 if (doneResponse.doneResp.tag != m_execTag) throw new Exception("Invalid Response");
                 // Any response carrying an error aborts the batch, and then no handler runs, so
                 // their futures stay unset.
-                var firstExeption = resp.FirstOrDefault(x => x.error != ErrorEnum.NoError);
-                if (firstExeption != null)
+                var firstException = resp.FirstOrDefault(x => x.error != ErrorEnum.NoError);
+                if (firstException != null)
                 {
-                    throw new Exception(Enum.GetName(typeof(ErrorEnum), firstExeption.error));
+                    throw new Exception(Enum.GetName(typeof(ErrorEnum), firstException.error));
                 }
                 m_resultHandlers.ForEach(h => h(resp.ToArray()));
             }

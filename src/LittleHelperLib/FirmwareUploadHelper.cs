@@ -50,10 +50,10 @@ namespace LittleHelperLib
             request.loadStartReq = new LoadStartReq() {Size = (uint) file.Count()};
             yield return request;
             // Splits the file into 32-byte chunks; the last one may be shorter.
-            var n = MyLinqExtensions.Batch(file, 32);
+            var chunks = MyLinqExtensions.Batch(file, 32);
 
             UInt32 packetCount = 0;
-            foreach (var t in n.Select(x=> new UsbRequest()
+            foreach (var t in chunks.Select(x=> new UsbRequest()
             {
                 loadDataReq = new LoadDataReq () {WriteData = x.ToArray(), Address = packetCount++*32}
             }))

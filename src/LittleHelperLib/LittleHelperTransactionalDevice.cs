@@ -51,7 +51,7 @@ namespace LittleHelperLib
                 .Single(x =>x.EndsWith(".bin"));
             
             var resource = ExtractResource(resourceName);
-            FirmareInitialize(resource, x => { });    
+            FirmwareInitialize(resource, x => { });    
         }
 
         public static byte[] ExtractResource(String filename)
@@ -66,7 +66,7 @@ namespace LittleHelperLib
             }
         }
 
-        internal void FirmareInitialize(byte[] file, Action<float> progress)
+        internal void FirmwareInitialize(byte[] file, Action<float> progress)
         {
             DeviceInfoResponse info = FirmwareUploadHelper.GetDeviceInfo(this);
             if (info.Mode == DeviceMode.Bootloader)

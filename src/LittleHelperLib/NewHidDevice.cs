@@ -43,7 +43,7 @@ namespace LittleHelperLib
 
         public void WritePackets(byte[][] datas)
         {
-            var datas2 = datas.Select(x =>
+            var reports = datas.Select(x =>
             {
                 // A HID report is 65 bytes, with byte 0 holding the report id 0 and up to 64 bytes
                 // of payload after it.
@@ -52,7 +52,7 @@ namespace LittleHelperLib
                 Array.Copy(x, 0, newData, 1, x.Length);
                 return newData;
             });
-            foreach (var report in datas2)
+            foreach (var report in reports)
                 m_stream.Write(report);
         }
 

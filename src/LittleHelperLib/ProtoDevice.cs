@@ -55,10 +55,10 @@ namespace LittleHelperLib
             List<UsbResponse> responses = new List<UsbResponse>();
             do
             {
-                var firstpacket = m_usb.ReadPacket();
+                var packet = m_usb.ReadPacket();
 
                 // One received packet may carry several framed responses.
-                var rawPackets = PacketPacker.UnPack(firstpacket);
+                var rawPackets = PacketPacker.UnPack(packet);
                 var responsesOfPackets =
                     from x in rawPackets
                     select ProtoBuf.Serializer.Deserialize<UsbResponse>(new MemoryStream(x));
