@@ -606,7 +606,7 @@ namespace EmbeddedHelper
         {           
             // One tick is 100 ns, so dividing by 10 gives µs. For example, 1.5 ms is 15000 ticks,
             // which becomes 1500 µs. Negative durations are not rejected here.
-            long totalTimeTicks = duration.Ticks / (10);
+            long totalTimeTicks = duration.Ticks / 10;
             if (totalTimeTicks > Int32.MaxValue)
             {
                 throw new Exception("Delay is too large");

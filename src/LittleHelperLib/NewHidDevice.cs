@@ -19,7 +19,7 @@ namespace LittleHelperLib
 
         public void Connect()
         {
-            var deviceList = m_loader.GetDevices(1155, null, null, null);
+            var deviceList = m_loader.GetDevices(0x483, null, null, null);
             HidDevice littleHelper;
             
             // An empty serial number picks the first matching device. Otherwise exactly one device

@@ -76,7 +76,7 @@ namespace LittleHelperLib
             int pos = 0;
             do
             {
-                int len = (packed[pos]);
+                int len = packed[pos];
                 // A zero length byte ends parsing, so zero padding after the last frame is
                 // ignored.
                 if (len == 0)
